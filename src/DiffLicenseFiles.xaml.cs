@@ -65,7 +65,11 @@ namespace SLMLicenseProfiler
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        void Load(object sender, EventArgs e) { }
+        void Load(object sender, EventArgs e)
+        {
+            dg1.ItemsSource = _vm.LicenseListFinal1;
+            dg2.ItemsSource = _vm.LicenseListFinal2;
+        }
 
         /// <summary>
         /// Used when onloaded event is triggered.

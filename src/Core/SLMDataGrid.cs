@@ -292,7 +292,7 @@ namespace SLMLicenseProfiler.Core
             
                 DataGridTextColumn startTime = new DataGridTextColumn();
                 startTime.Header = "Time Checked Out";
-                startTime.Binding = new Binding("LicenseStartTime");
+                startTime.Binding = new Binding("StartTime");
                 // The date part is fixed as yyyy-MMM-dd while the time part follows the current
                 // culture, for example 2024-Mar-05 14:07:09 under en-GB.
                 startTime.Binding.StringFormat = "yyyy-MMM-dd " + CultureInfo.CurrentCulture.DateTimeFormat.LongTimePattern;

@@ -110,6 +110,34 @@ namespace SLMLicenseProfiler.Service
 
 
         /// <summary>
+        /// This method reads the tool config xml and adds each tool under ToolItems.
+        /// </summary>
+        public void LoadToolItems()
+        {
+            string toolConfigFile = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) +
+                                    TOOL_CONFIG_FILE;
+            if (File.Exists(toolConfigFile))
+            {
+                JobService jService = new JobService();
+                XDocument doc = XDocument.Parse(jService.GetFileData(toolConfigFile));
+                foreach (XElement element in doc.Descendants("Tool"))
+                {
+                    // Each tool resolves its PathRef with its own locator, so one tool's install
+                    // path is never left over for the next.
+                    IFileIO locator = new LocatorService();
+                    Tool tool = new Tool();
+                    tool.Title = (string)element.Attribute("Title");
+                    tool.PathRef = (string)element.Attribute("PathRef") ?? "";
+                    locator.GetSoftwareDirectoryLocation(tool.PathRef);
+                    string command = (string)element.Attribute("Command") ?? "";
+                    tool.ExecutionCommand = string.IsNullOrEmpty(locator.InstallPath) ? "" : Path.Combine(locator.InstallPath, command);
+                    tool.IsHta = command.EndsWith(".hta", StringComparison.OrdinalIgnoreCase);
+                    ToolItems.Add(tool);
+                }
+            }
+        }
+
+        /// <summary>
         /// List of Server
         /// </summary>
         public List<IModelBase> ServerList
@@ -132,12 +160,17 @@ namespace SLMLicenseProfiler.Service
         public void SaveServertoUserConfig(string address)
         {
             // This uses the per-user roaming AppData folder, the same file that
-            // LoadServerItemsFromFile reads. If the file does not exist, nothing is written.
+            // LoadServerItemsFromFile reads. If the file does not exist, or already holds the
+            // address (compared as IsServerExists does), nothing is written.
             string userConfigFile = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) +
                                                                SERVER_ITEMS_FILE;
             if (File.Exists(userConfigFile))
             {
                 XDocument doc = XDocument.Load(userConfigFile);
+                if (doc.Descendants("Address").Any(a => a.Value.ToLower().Trim().Equals(address.ToLower().Trim())))
+                {
+                    return;
+                }
 
                 XElement server = new XElement("Server",
                                       new XElement("Address", address));
@@ -171,9 +204,9 @@ namespace SLMLicenseProfiler.Service
             LoadServerItemsFromFile();
 
             // Only file addresses not already in the registry set end up here, so newAddrs never
-            // shares an entry with regAddresses. The check below is therefore always true, and
-            // every registry address is appended to the user file on each load. Repeated loads add
-            // repeated Server elements.
+            // shares an entry with regAddresses and every registry address is passed on.
+            // SaveServertoUserConfig writes only the ones the user file does not hold yet, so
+            // repeated loads add nothing.
             HashSet<string> newAddrs = new HashSet<string>();
             foreach (var srv in ServerList)
             {
