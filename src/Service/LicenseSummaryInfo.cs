@@ -10,6 +10,13 @@ namespace SLMLicenseProfiler.Service
     /// </summary>
     public class LicenseSummaryInfo : ILicenseSummaryInfo
     {
+        #region Variables
+
+        // Result of the decoder; null when decoding failed.
+        private readonly object _licSummaryObj;
+
+        #endregion
+
         #region Constructors
 
         /// <summary>
@@ -42,8 +49,6 @@ namespace SLMLicenseProfiler.Service
         #endregion
 
         #region Properties
-
-        private readonly object _licSummaryObj;
 
         public string LicenseLine { get; set; }
         public string LockCode { get; set; }
