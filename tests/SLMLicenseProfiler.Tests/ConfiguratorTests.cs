@@ -1,3 +1,7 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 using Microsoft.Win32;
 using SLMLicenseProfiler.Service;
 using Xunit;
@@ -25,6 +29,34 @@ namespace SLMLicenseProfiler.Tests
             finally
             {
                 Registry.LocalMachine.DeleteSubKeyTree(OPTIONS_KEY, false);
+            }
+        }
+
+        [Fact]
+        public void SaveServertoUserConfigWritesEachAddressOnce()
+        {
+            // Mono takes ApplicationData from XDG_CONFIG_HOME, and MONO_IOMAP=all (see README) turns
+            // the backslashes in the user server file's path into folders.
+            string appData = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            string userConfigFile = Path.Combine(appData, "BelneLia", "SLM", "SeverList.xml");
+            Directory.CreateDirectory(Path.GetDirectoryName(userConfigFile));
+            File.WriteAllText(userConfigFile, "<config />");
+            string oldConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
+            try
+            {
+                Configurator configurator = new Configurator();
+                configurator.SaveServertoUserConfig("lic01");
+                configurator.SaveServertoUserConfig(" LIC01 ");
+                configurator.SaveServertoUserConfig("lic02");
+
+                Assert.Equal(new[] { "lic01", "lic02" },
+                    XDocument.Load(userConfigFile).Descendants("Address").Select(a => a.Value));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfigHome);
+                Directory.Delete(appData, true);
             }
         }
 
