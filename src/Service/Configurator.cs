@@ -308,11 +308,10 @@ namespace SLMLicenseProfiler.Service
                 {
                     if (serverAddress.Contains(','))
                     {
-                        // Parts are not trimmed, so "a, b" gives " b". Ping or DNS may then reject
-                        // it, and GetServerObject returns null.
+                        // Parts are trimmed, so "a, b" gives "b".
                         foreach (var singleServerAddress in serverAddress.Split(','))
                         {
-                            server = GetServerObject(singleServerAddress);
+                            server = GetServerObject(singleServerAddress.Trim());
                             if (server != null)
                             {
                                 servers.Add(server);
@@ -328,6 +327,7 @@ namespace SLMLicenseProfiler.Service
                         }
                     }
                 }
+                rk.Close();
             }
 
             // Adding Local Server
@@ -364,6 +364,7 @@ namespace SLMLicenseProfiler.Service
 
                 }
                 catch { }
+                rk.Close();
             }
         }
 
@@ -397,17 +398,18 @@ namespace SLMLicenseProfiler.Service
             Server server = null;
             try
             {
-                System.Net.NetworkInformation.Ping pingServer = new System.Net.NetworkInformation.Ping();
-                
-                System.Net.NetworkInformation.PingReply reply = pingServer.Send(serverName);
-                if(reply != null)
+                using (System.Net.NetworkInformation.Ping pingServer = new System.Net.NetworkInformation.Ping())
                 {
-                    if(reply.Status != System.Net.NetworkInformation.IPStatus.Success)
-                    { 
-                        if(System.Net.Dns.GetHostAddresses(serverName)[0].ToString() == System.Net.IPAddress.Parse("127.0.0.1").ToString())
-                        {
-                            return null;
-                        } 
+                    System.Net.NetworkInformation.PingReply reply = pingServer.Send(serverName);
+                    if(reply != null)
+                    {
+                        if(reply.Status != System.Net.NetworkInformation.IPStatus.Success)
+                        { 
+                            if(System.Net.Dns.GetHostAddresses(serverName)[0].ToString() == System.Net.IPAddress.Parse("127.0.0.1").ToString())
+                            {
+                                return null;
+                            } 
+                        }
                     }
                 }
             }

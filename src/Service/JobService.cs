@@ -45,20 +45,22 @@ namespace SLMLicenseProfiler.Service
         {
             Trace.WriteLineIf(LicenseTraceListener.TraceSwitch.TraceVerbose,"ENTER","VERBOSE");
             Semaphore semaphore = null;
+            bool taken = false;
             string contents = string.Empty;
             try
             {
                 semaphore = GetSemaphore();
                 // The semaphore is created with an initial count of 1, so only one reader or
-                // writer with the same name runs at a time. If the read throws, Release is
-                // skipped; closing this handle does not give the count back.
-                semaphore.WaitOne();
-                StreamReader reader = new StreamReader(
-                        new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
-                // Returns an empty string on any failure, so callers cannot tell an empty file
-                // from one that failed to read.
-                contents = reader.ReadToEnd();
-                semaphore.Release();
+                // writer with the same name runs at a time. Once taken, it is released in finally
+                // even if the read throws.
+                taken = semaphore.WaitOne();
+                using (StreamReader reader = new StreamReader(
+                        new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                {
+                    // Returns an empty string on any failure, so callers cannot tell an empty file
+                    // from one that failed to read.
+                    contents = reader.ReadToEnd();
+                }
             }
             
             catch (Exception e)
@@ -69,6 +71,10 @@ namespace SLMLicenseProfiler.Service
             {
                 if (semaphore != null)
                 {
+                    if (taken)
+                    {
+                        semaphore.Release();
+                    }
                     semaphore.Close();
                 }
             }
@@ -86,15 +92,15 @@ namespace SLMLicenseProfiler.Service
         {
             Trace.WriteLineIf(LicenseTraceListener.TraceSwitch.TraceVerbose, "ENTER", "VERBOSE");
             Semaphore semaphore = null;
+            bool taken = false;
             string result = string.Empty;
             try
             {
                 semaphore = GetSemaphore();
-                semaphore.WaitOne();
+                taken = semaphore.WaitOne();
                 // Replaces the whole file each time. Returns false if writing or taking the
-                // semaphore throws.
+                // semaphore throws; a semaphore once taken is released in finally.
                 File.WriteAllText(path, text);
-                semaphore.Release();
             }
             catch (Exception e)
             {
@@ -105,6 +111,10 @@ namespace SLMLicenseProfiler.Service
             {
                 if (semaphore != null)
                 {
+                    if (taken)
+                    {
+                        semaphore.Release();
+                    }
                     semaphore.Close();
                 }
             }
@@ -123,10 +133,11 @@ namespace SLMLicenseProfiler.Service
             bool needNewOne = true;
             try
             {
-                // TryOpenExisting already returns a handle. Opening it a second time replaces that
-                // handle without closing the first.
+                // TryOpenExisting already returns a handle. It is closed before the semaphore is
+                // opened a second time, so no handle is left behind.
                 if (Semaphore.TryOpenExisting(semaphoreName, out semaphore))
                 {
+                    semaphore.Close();
                     semaphore = Semaphore.OpenExisting(semaphoreName);
                     needNewOne = false;
                 }
@@ -179,10 +190,11 @@ namespace SLMLicenseProfiler.Service
                         {
                             // A command ending in "exe" starts directly. An HTA runs under mshta
                             // with its path quoted so spaces survive. Any other command starts
-                            // nothing, yet success is still reported.
+                            // nothing, and success stays false.
                             if (tool.ExecutionCommand != null && tool.ExecutionCommand.EndsWith("exe", StringComparison.CurrentCultureIgnoreCase))
                             {
                                 tool.ProcessRunning = System.Diagnostics.Process.Start(tool.ExecutionCommand);
+                                success = true;
                             }
                             else if (tool.IsHta)
                             {
@@ -192,8 +204,8 @@ namespace SLMLicenseProfiler.Service
                                 startInfo.UseShellExecute = false;
                                 startInfo.FileName = "mshta.exe";
                                 tool.ProcessRunning = System.Diagnostics.Process.Start(startInfo);
+                                success = true;
                             }
-                            success = true;
                         }
                         catch (Exception)
                         {

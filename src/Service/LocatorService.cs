@@ -36,11 +36,13 @@ namespace SLMLicenseProfiler.Service
                         _key = pathref.Substring(pathref.IndexOf('\\') + 1, ((pathref.LastIndexOf('\\') - pathref.IndexOf('\\')))); 
                         _location = pathref.Substring(pathref.LastIndexOf("\\") + 1);
 
-                        RegistryKey HKLM = Registry.LocalMachine.OpenSubKey(_key);
-                        // If the value is missing, GetValue returns null and ToString throws. That
-                        // is caught, and _installPath keeps its previous value.
-                        _installPath = HKLM?.GetValue(_location).ToString();
-                        HKLM?.Close();
+                        using (RegistryKey HKLM = Registry.LocalMachine.OpenSubKey(_key))
+                        {
+                            // If the value is missing, GetValue returns null and ToString throws.
+                            // That is caught, the key is still closed, and _installPath keeps its
+                            // previous value.
+                            _installPath = HKLM?.GetValue(_location).ToString();
+                        }
                     }
                     else if (_type == "EnvironmentVariable")
                     {
