@@ -405,7 +405,7 @@ namespace SLMLicenseProfiler.Service
                     {
                         if(reply.Status != System.Net.NetworkInformation.IPStatus.Success)
                         { 
-                            if(System.Net.Dns.GetHostAddresses(serverName)[0].ToString() == System.Net.IPAddress.Parse("127.0.0.1").ToString())
+                            if(System.Net.Dns.GetHostAddresses(serverName)[0].ToString() == System.Net.IPAddress.Loopback.ToString())
                             {
                                 return null;
                             } 
