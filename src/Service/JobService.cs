@@ -93,7 +93,6 @@ namespace SLMLicenseProfiler.Service
             Trace.WriteLineIf(LicenseTraceListener.TraceSwitch.TraceVerbose, "ENTER", "VERBOSE");
             Semaphore semaphore = null;
             bool taken = false;
-            string result = string.Empty;
             try
             {
                 semaphore = GetSemaphore();
@@ -182,7 +181,6 @@ namespace SLMLicenseProfiler.Service
             // starting a process. The dialog is modal and holds the semaphore until it closes.
             if (tool.PathRef != "DynamicBinding\\")
             {
-                var exeName = System.IO.Path.GetFileNameWithoutExtension(tool.ExecutionCommand);
                 // A tool already marked as running is not started again, and success stays false.
                 if (!tool.IsRunning)
                 {
