@@ -23,7 +23,7 @@ using BelneLia.SLM.SLMDashboardInfo;
 
 namespace SLMLicenseProfiler
 {
-    #region "Constructors/Destructors"
+    #region "Compare License Files"
 
     /// <summary>
     /**Interaction logic for DiffLicenseFiles.xaml **/
@@ -222,7 +222,7 @@ namespace SLMLicenseProfiler
 
     }
 
-    #endregion "Constructors/Destructors"
+    #endregion "Compare License Files"
 
     #region "Simple Message Box"
 
